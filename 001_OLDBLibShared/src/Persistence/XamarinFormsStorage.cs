@@ -1,0 +1,71 @@
+using Newtonsoft.Json;
+using Xamarin.Forms;
+
+namespace OLDBLib.Shared.Persistence
+{
+    /// <summary>
+    /// Keeps every value as a JSON string in Application.Current.Properties.
+    /// </summary>
+    public class XamarinFormsStorage : IStorage
+    {
+        public T Get<T>(string key)
+        {
+            var properties = Application.Current.Properties;
+
+            var keyExisting = properties.ContainsKey(key);
+            if (!keyExisting)
+            {
+                // A missing key gives default(T): 0, false or null.
+                return default(T);
+            }
+
+            // Uses the same TypeNameHandling as Put, so $type entries that Put writes are honoured
+            // when reading.
+            var restoredObject = JsonConvert.DeserializeObject<T>(properties[key] as string, new JsonSerializerSettings
+            {
+                TypeNameHandling = TypeNameHandling.Auto
+            });
+
+            return restoredObject;
+        }
+
+        public void Put(string key, object obj)
+        {
+            var json = JsonConvert.SerializeObject(obj, new JsonSerializerSettings
+            {
+                TypeNameHandling = TypeNameHandling.Auto
+            });
+
+            var properties = Application.Current.Properties;
+            var keyExisting = properties.ContainsKey(key);
+            if (keyExisting)
+            {
+                properties[key] = json;
+            }
+            else
+            {
+                properties.Add(key, json);
+            }
+
+            // The save is not awaited: Put returns before the properties reach disk.
+            Application.Current.SavePropertiesAsync();
+        }
+
+        public void Remove(string key)
+        {
+            // Unlike Put, no save is triggered here. Remove and Clear change only the in-memory
+            // properties.
+            Application.Current.Properties.Remove(key);
+        }
+
+        public void Clear()
+        {
+            Application.Current.Properties.Clear();
+        }
+
+        public bool IsEmpty()
+        {
+            return Application.Current.Properties.Keys.Count == 0;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using OLDBLib.Shared.Model;
+
+namespace OLDBLib.Shared.Table
+{
+    public class TournamentTableCalculator : TableCalculator
+    {
+        public override List<TableRow> Calculate(List<Match> matches, int groupOrderId)
+        {
+            TableRows.Clear();
+
+            foreach (var match in matches)
+            {
+                // Unlike the league table, only the selected group counts: the test is equality,
+                // not up-to.
+                var isMatchdayBetweenSelectedIndex = match.Group.OrderId == groupOrderId;
+                if (isMatchdayBetweenSelectedIndex)
+                {
+                    EvaluateMatch(match);
+                }
+            }
+
+            Sort();
+            return TableRows;
+        }
+    }
+}
