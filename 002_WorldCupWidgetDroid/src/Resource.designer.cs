@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("WorldCupWidget.Droid.Resource", IsApplication=true)]
 
 namespace WorldCupWidget.Droid {
 	public partial class Resource {
@@ -2362,6 +2363,106 @@ namespace WorldCupWidget.Droid {
 			OLDBLib.Droid.Resource.Styleable.ViewStubCompat_android_layout = 1;
 
 			Xamarin.Forms.Platform.Android.Resource.Attribute.actionBarSize = 2130772074;
+		}
+		public partial class Array {
+			public static int matchdays = 2131689474;
+		}
+		public partial class Id {
+			public static int dateTimeTV = 2131296424;
+			public static int nameTeam1TV = 2131296426;
+			public static int nameTeam2TV = 2131296432;
+			public static int scoreTeam1TV = 2131296428;
+			public static int scoreTeam2TV = 2131296430;
+			public static int widgetGroupNameTV = 2131296401;
+			public static int widgetHeadlineTV = 2131296400;
+			public static int widgetListView = 2131296403;
+			public static int widgetNextIV = 2131296408;
+			public static int widgetPreviousIV = 2131296405;
+			public static int widgetProgressBar = 2131296407;
+			public static int widgetRefreshIV = 2131296406;
+			public static int widgetSettingsIV = 2131296402;
+		}
+		public partial class Layout {
+			public static int appwidget_dark = 2130903067;
+			public static int appwidget_light = 2130903068;
+			public static int match_row_dark_compact = 2130903083;
+			public static int match_row_light_compact = 2130903084;
+		}
+		public partial class String {
+			public static int all_matches = 2131361886;
+			public static int app_name = 2131361854;
+			public static int group = 2131361856;
+			public static int show_all_matches_bool = 2131361887;
+			public static int show_matchday = 2131361888;
+			public static int theme_dark = 2131361889;
+			public static int theme_light = 2131361890;
+			public static int toast_update_failed = 2131361885;
+			public static int widget_headline = 2131361858;
+			public static int widget_theme = 2131361891;
+		}
+		public partial class Styleable {
+			public static int[] ActionBar = new int[] { };
+			public static int[] ActionBarLayout = new int[] { };
+			public static int[] ActionMenuItemView = new int[] { };
+			public static int[] ActionMenuView = new int[] { };
+			public static int[] ActionMode = new int[] { };
+			public static int[] ActivityChooserView = new int[] { };
+			public static int[] AlertDialog = new int[] { };
+			public static int[] AppBarLayout = new int[] { };
+			public static int[] AppBarLayoutStates = new int[] { };
+			public static int[] AppBarLayout_Layout = new int[] { };
+			public static int[] AppCompatImageView = new int[] { };
+			public static int[] AppCompatSeekBar = new int[] { };
+			public static int[] AppCompatTextHelper = new int[] { };
+			public static int[] AppCompatTextView = new int[] { };
+			public static int[] AppCompatTheme = new int[] { };
+			public static int[] BottomNavigationView = new int[] { };
+			public static int[] BottomSheetBehavior_Layout = new int[] { };
+			public static int[] ButtonBarLayout = new int[] { };
+			public static int[] CardView = new int[] { };
+			public static int[] CollapsingToolbarLayout = new int[] { };
+			public static int[] CollapsingToolbarLayout_Layout = new int[] { };
+			public static int[] ColorStateListItem = new int[] { };
+			public static int[] CompoundButton = new int[] { };
+			public static int[] CoordinatorLayout = new int[] { };
+			public static int[] CoordinatorLayout_Layout = new int[] { };
+			public static int[] DesignTheme = new int[] { };
+			public static int[] DrawerArrowToggle = new int[] { };
+			public static int[] FloatingActionButton = new int[] { };
+			public static int[] FloatingActionButton_Behavior_Layout = new int[] { };
+			public static int[] FontFamily = new int[] { };
+			public static int[] FontFamilyFont = new int[] { };
+			public static int[] ForegroundLinearLayout = new int[] { };
+			public static int[] LinearLayoutCompat = new int[] { };
+			public static int[] LinearLayoutCompat_Layout = new int[] { };
+			public static int[] ListPopupWindow = new int[] { };
+			public static int[] MediaRouteButton = new int[] { };
+			public static int[] MenuGroup = new int[] { };
+			public static int[] MenuItem = new int[] { };
+			public static int[] MenuView = new int[] { };
+			public static int[] NavigationView = new int[] { };
+			public static int[] PopupWindow = new int[] { };
+			public static int[] PopupWindowBackgroundState = new int[] { };
+			public static int[] RecycleListView = new int[] { };
+			public static int[] RecyclerView = new int[] { };
+			public static int[] ScrimInsetsFrameLayout = new int[] { };
+			public static int[] ScrollingViewBehavior_Layout = new int[] { };
+			public static int[] SearchView = new int[] { };
+			public static int[] SnackbarLayout = new int[] { };
+			public static int[] Spinner = new int[] { };
+			public static int[] SwitchCompat = new int[] { };
+			public static int[] TabItem = new int[] { };
+			public static int[] TabLayout = new int[] { };
+			public static int[] TextAppearance = new int[] { };
+			public static int[] TextInputLayout = new int[] { };
+			public static int[] Toolbar = new int[] { };
+			public static int[] View = new int[] { };
+			public static int[] ViewBackgroundHelper = new int[] { };
+			public static int[] ViewStubCompat = new int[] { };
+		}
+		public partial class Xml {
+			public static int appwidget_provider = 2131165186;
+			public static int preferences = 2131165185;
 		}
 	}
 }

@@ -1,0 +1,8 @@
+namespace OLDBLib.Shared.Persistence
+{
+    public enum Theme
+    {
+        Dark,
+        Light
+    }
+}

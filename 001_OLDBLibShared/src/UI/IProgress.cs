@@ -1,0 +1,9 @@
+namespace OLDBLib.Shared.UI
+{
+    public interface IProgress
+    {
+        void ShowProgress();
+
+        void HideProgress();
+    }
+}

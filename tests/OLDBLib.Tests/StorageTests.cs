@@ -1,0 +1,62 @@
+using System.IO;
+using System.Threading.Tasks;
+using OLDBLib.Shared;
+using OLDBLib.Shared.Model;
+using OLDBLib.Shared.Persistence;
+using Xamarin.Forms;
+
+namespace OLDBLib.Tests
+{
+    public class StorageTests
+    {
+        private readonly string _file = Path.Combine(Replacement.NewFolder(), "properties.json");
+
+        [Fact]
+        public async Task AppShowsItsPageAndKeepsStorageInItsProperties()
+        {
+            Forms.Init(_file);
+            var app = new App();
+            app.Storage.Put("matchday", 5);
+            await Application.Current.SavePropertiesAsync();
+
+            var page = (ContentPage) ((NavigationPage) app.MainPage).CurrentPage;
+            Assert.Equal("OLDBLib", page.Title);
+            Assert.Equal("Welcome to Xamarin Forms!", ((Label) ((StackLayout) page.Content).Children[0]).Text);
+
+            // A new App reads the saved properties back.
+            Forms.Init(_file);
+            var storage = new App().Storage;
+            Assert.Equal(5, storage.Get<int>("matchday"));
+            Assert.False(storage.IsEmpty());
+            storage.Remove("matchday");
+            Assert.Equal(0, storage.Get<int>("matchday"));
+            Assert.True(storage.IsEmpty());
+        }
+
+        [Fact]
+        public void StoresSettingsPerLeagueWithDefaults()
+        {
+            Forms.Init(_file);
+            var storage = new BundesligaStorage(new App().Storage);
+
+            Assert.IsType<Bundesliga1>(storage.GetSelectedLeague());
+            Assert.Equal(1, storage.GetGroupOrderId("bl1"));
+            Assert.False(storage.GetShowAllMatches());
+            Assert.Equal(Theme.Dark, storage.GetTheme());
+            Assert.Null(storage.GetMatchday("bl1", 5));
+
+            storage.PutGroupOrderId("bl1", 5);
+            storage.PutGroupOrderId("wm18", -3);
+            storage.PutMatchday("bl1", 5, "[]");
+            storage.PutShowAllMatches(true);
+            storage.PutTheme(Theme.Light);
+
+            Assert.Equal(5, storage.GetGroupOrderId("bl1"));
+            Assert.Equal(1, storage.GetGroupOrderId("wm18"));
+            Assert.Equal("[]", storage.GetMatchday("bl1", 5));
+            Assert.Null(storage.GetMatchday("bl1", 6));
+            Assert.True(storage.GetShowAllMatches());
+            Assert.Equal(Theme.Light, storage.GetTheme());
+        }
+    }
+}
