@@ -29,7 +29,6 @@ public static class OpenLigaDbServer
 
     private static JsonArray Load(string league, int season)
     {
-        if (!league.All(char.IsAsciiLetterOrDigit)) return null;
         var file = Path.Combine(DataDir, league, season + ".json");
         return File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) as JsonArray : null;
     }
@@ -43,7 +42,7 @@ public static class OpenLigaDbServer
     private static JsonNode CurrentGroup(string league)
     {
         var dir = Path.Combine(DataDir, league);
-        if (!league.All(char.IsAsciiLetterOrDigit) || !Directory.Exists(dir)) return null;
+        if (!Directory.Exists(dir)) return null;
         var seasons = Directory.GetFiles(dir, "*.json").Select(Path.GetFileNameWithoutExtension)
             .Select(s => int.TryParse(s, out var n) ? n : (int?)null).Where(n => n != null).Select(n => n.Value);
         if (!seasons.Any()) return null;
