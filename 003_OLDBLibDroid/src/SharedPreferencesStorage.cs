@@ -33,7 +33,8 @@ namespace OLDBLib.Droid
 
         public void Put(string key, object obj)
         {
-            _preferences.Edit().PutString(key, JsonConvert.SerializeObject(obj, JsonSettings)).Apply();
+            // Declared as object, so Auto writes the $type of an object value such as a League.
+            _preferences.Edit().PutString(key, JsonConvert.SerializeObject(obj, typeof(object), JsonSettings)).Apply();
         }
 
         public void Remove(string key)

@@ -31,13 +31,22 @@ namespace OLDBLib.Tests
             storage.Remove("matchday");
             Assert.Equal(0, storage.Get<int>("matchday"));
             Assert.True(storage.IsEmpty());
+
+            // Remove and Clear reach the file as Put does.
+            Forms.Init(_file);
+            Assert.True(new App().Storage.IsEmpty());
+            storage.Put("theme", Theme.Light);
+            storage.Clear();
+            Forms.Init(_file);
+            Assert.True(new App().Storage.IsEmpty());
         }
 
         [Fact]
         public void StoresSettingsPerLeagueWithDefaults()
         {
             Forms.Init(_file);
-            var storage = new BundesligaStorage(new App().Storage);
+            var properties = new App().Storage;
+            var storage = new BundesligaStorage(properties);
 
             Assert.IsType<Bundesliga1>(storage.GetSelectedLeague());
             Assert.Equal(1, storage.GetGroupOrderId("bl1"));
@@ -57,6 +66,10 @@ namespace OLDBLib.Tests
             Assert.Null(storage.GetMatchday("bl1", 6));
             Assert.True(storage.GetShowAllMatches());
             Assert.Equal(Theme.Light, storage.GetTheme());
+
+            // A stored league is read back as its own type.
+            properties.Put("selected_league_key", new WorldCup2018());
+            Assert.IsType<WorldCup2018>(storage.GetSelectedLeague());
         }
     }
 }

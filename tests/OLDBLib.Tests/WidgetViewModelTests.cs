@@ -58,6 +58,12 @@ namespace OLDBLib.Tests
             Assert.Equal(7, _storage.GetGroupOrderId("wm18"));
             _viewModel.PreviousMatchday();
             Assert.Equal(6, _storage.GetGroupOrderId("wm18"));
+
+            // A stored league is read back as its own type, with its own last matchday.
+            new SharedPreferencesStorage(Application.Context).Put("selected_league_key", new Bundesliga1());
+            _storage.PutGroupOrderId("bl1", 7);
+            _viewModel.NextMatchday();
+            Assert.Equal(8, _storage.GetGroupOrderId("bl1"));
         }
 
         [Fact]

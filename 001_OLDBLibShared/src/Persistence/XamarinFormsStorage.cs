@@ -31,7 +31,8 @@ namespace OLDBLib.Shared.Persistence
 
         public void Put(string key, object obj)
         {
-            var json = JsonConvert.SerializeObject(obj, new JsonSerializerSettings
+            // Declared as object, so Auto writes the $type of an object value such as a League.
+            var json = JsonConvert.SerializeObject(obj, typeof(object), new JsonSerializerSettings
             {
                 TypeNameHandling = TypeNameHandling.Auto
             });
@@ -53,14 +54,15 @@ namespace OLDBLib.Shared.Persistence
 
         public void Remove(string key)
         {
-            // Unlike Put, no save is triggered here. Remove and Clear change only the in-memory
-            // properties.
+            // Like Put, Remove and Clear start the save without awaiting it.
             Application.Current.Properties.Remove(key);
+            Application.Current.SavePropertiesAsync();
         }
 
         public void Clear()
         {
             Application.Current.Properties.Clear();
+            Application.Current.SavePropertiesAsync();
         }
 
         public bool IsEmpty()
