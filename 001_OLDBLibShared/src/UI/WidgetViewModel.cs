@@ -19,9 +19,9 @@ namespace OLDBLib.Shared.UI
         /// One token source per operation, so a new call cancels only an earlier call of the same
         /// kind.
         /// </summary>
-        private CancellationTokenSource _cts1;
-        private CancellationTokenSource _cts2;
-        private CancellationTokenSource _cts3;
+        private CancellationTokenSource _currentGroupOrderIdCts;
+        private CancellationTokenSource _matchdayCts;
+        private CancellationTokenSource _allMatchesCts;
 
         public WidgetViewModel(
             IWidgetViews widgetViews,
@@ -53,8 +53,8 @@ namespace OLDBLib.Shared.UI
 
         public async Task UpdateCurrentGroupOrderId()
         {
-            _cts1?.Cancel();
-            _cts1 = new CancellationTokenSource();
+            _currentGroupOrderIdCts?.Cancel();
+            _currentGroupOrderIdCts = new CancellationTokenSource();
 
             try
             {
@@ -63,7 +63,7 @@ namespace OLDBLib.Shared.UI
                 var leagueShortcut = GetLeagueShortcut();
                 // Stores the league's current group as the selected matchday, replacing any choice
                 // made with PreviousMatchday or NextMatchday.
-                var json = await Downloader.GetCurrentGroup(leagueShortcut, _cts1.Token);
+                var json = await Downloader.GetCurrentGroup(leagueShortcut, _currentGroupOrderIdCts.Token);
                 var currentGroupOrderId = Parser.ParseGroup(json).OrderId;
                 Storage.PutGroupOrderId(leagueShortcut, currentGroupOrderId);
             }
@@ -82,8 +82,8 @@ namespace OLDBLib.Shared.UI
 
         public async Task UpdateMatchday()
         {
-            _cts2?.Cancel();
-            _cts2 = new CancellationTokenSource();
+            _matchdayCts?.Cancel();
+            _matchdayCts = new CancellationTokenSource();
 
             // These reads sit outside the try block, so their failures reach the caller instead of
             // raising UpdatingMatchdayFailed.
@@ -97,7 +97,7 @@ namespace OLDBLib.Shared.UI
 
                 // Requests only the selected matchday. UpdateAllMatches uses the season-wide
                 // overload.
-                var json = await Downloader.GetMatchData(leagueShortcut, season, groupOrderId, _cts2.Token);
+                var json = await Downloader.GetMatchData(leagueShortcut, season, groupOrderId, _matchdayCts.Token);
                 var matches = Parser.ParseMatches(json);
 
                 // The header changes only after a successful download and parse, keeping it in
@@ -120,8 +120,8 @@ namespace OLDBLib.Shared.UI
 
         public async Task UpdateAllMatches()
         {
-            _cts3?.Cancel();
-            _cts3 = new CancellationTokenSource();
+            _allMatchesCts?.Cancel();
+            _allMatchesCts = new CancellationTokenSource();
 
             var season = Storage.GetLeagueSeason();
             var leagueShortcut = GetLeagueShortcut();
@@ -130,7 +130,7 @@ namespace OLDBLib.Shared.UI
             {
                 Progress.ShowProgress();
 
-                var json = await Downloader.GetMatchData(leagueShortcut, season, _cts3.Token);
+                var json = await Downloader.GetMatchData(leagueShortcut, season, _allMatchesCts.Token);
                 var allMatches = Parser.ParseMatches(json);
                 // Sorted by DateTimeUTC so the list reads chronologically across matchdays.
                 // OrderBy keeps equal times in received order.
