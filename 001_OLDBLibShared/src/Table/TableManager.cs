@@ -21,13 +21,13 @@ namespace OLDBLib.Shared.Table
         public Action CalculationFailed = () => { };
 
         public TableManager(
-            TableCalculator leagueTableCalculator,
+            TableCalculator tableCalculator,
             IOLDBDownloader downloader,
             OLDBParser parser,
             OLDBStorage storage,
             IProgress progress)
         {
-            _tableCalculator = leagueTableCalculator;
+            _tableCalculator = tableCalculator;
             _downloader = downloader;
             _parser = parser;
             _storage = storage;
