@@ -13,8 +13,8 @@ namespace OLDBLib.Shared.Table
             {
                 // Unlike the league table, only the selected group counts: the test is equality,
                 // not up-to.
-                var isMatchdayBetweenSelectedIndex = match.Group.OrderId == groupOrderId;
-                if (isMatchdayBetweenSelectedIndex)
+                var isSelectedGroup = match.Group.OrderId == groupOrderId;
+                if (isSelectedGroup)
                 {
                     EvaluateMatch(match);
                 }
