@@ -82,9 +82,9 @@ namespace WorldCupWidget.Droid
             {
                 // The list entry values are numeric strings; "3" becomes group order id 3 for the
                 // selected league. A non-numeric value throws here.
-                int selectedMatchdayIndex = int.Parse(newValue.ToString());
-                string leagueShortCut = _storage.GetSelectedLeague().LeagueShortcut;
-                _storage.PutGroupOrderId(leagueShortCut, selectedMatchdayIndex);
+                int selectedGroupOrderId = int.Parse(newValue.ToString());
+                string leagueShortcut = _storage.GetSelectedLeague().LeagueShortcut;
+                _storage.PutGroupOrderId(leagueShortcut, selectedGroupOrderId);
                 // Returning true lets the preference persist its own value too, but the screen
                 // closes at once, so only one choice is made per visit.
                 _activity.Finish();
